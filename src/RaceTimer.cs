@@ -1,0 +1,99 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class RaceTimer : MonoBehaviour
+{
+	public GUISkin mySkin;
+	public Texture2D timerTX;
+	public Rect timerRect;
+	public float startTime;
+	public bool running;
+	public string raceTime;
+	public int totalLaps;
+	public int currentLap;
+
+	public RaceTimer()
+	{
+		raceTime = "00:00:00";
+		currentLap = 1;
+	}
+
+	public virtual void Awake()
+	{
+		timerRect = new Rect((float)10, (float)12, (float)timerTX.width, (float)timerTX.height);
+	}
+
+	public virtual void Start()
+	{
+		InitTimer();
+	}
+
+	public virtual void InitTimer()
+	{
+		running = false;
+		raceTime = "00:00:00";
+	}
+
+	public virtual void OnGUI()
+	{
+		GUI.skin = mySkin;
+		GUI.depth = 2;
+		GUI.BeginGroup(timerRect);
+		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)64), timerTX);
+		GUI.Label(new Rect((float)22, (float)15, (float)160, (float)40), raceTime, "TitlesL");
+		// Lap readout such as "2  OF  3".
+		GUI.Label(new Rect((float)160, (float)9, (float)60, (float)30), currentLap + "  OF  " + totalLaps);
+		GUI.EndGroup();
+	}
+
+	public virtual void Update()
+	{
+		if (running)
+		{
+			// Elapsed seconds since StartTimer, measured on Time.time.
+			float time = Time.time - startTime;
+			raceTime = FormatTime(time);
+		}
+	}
+
+	public virtual void StartTimer()
+	{
+		startTime = Time.time;
+		running = true;
+	}
+
+	public virtual void StopTimer()
+	{
+		running = false;
+	}
+
+	/// <summary>
+	/// Returns minutes:seconds:tenths; 75.36 gives "01:15:03", with tenths padded to two digits.
+	/// </summary>
+	public virtual string FormatTime(object time)
+	{
+		int num = (int)Convert.ToSingle(time);
+		int num2 = num / 60;
+		int num3 = num % 60;
+		int num4 = (int)(Convert.ToSingle(time) * 10);
+		num4 %= 10;
+		string text = num2.ToString("00") + ":";
+		text = text + num3.ToString("00");
+		return text + ":" + num4.ToString("00");
+	}
+
+	public virtual void TotalLaps(int lapCount)
+	{
+		totalLaps = lapCount;
+	}
+
+	public virtual void CurrentLap(int lap)
+	{
+		currentLap = lap;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

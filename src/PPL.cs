@@ -32,6 +32,14 @@ public class PPL : MonoBehaviour {
 		k2 = d2;
 	}
 
+	public virtual void Music1 (string key) {
+		DoIt (key, k2);
+	}
+
+	public virtual void Music2 (string key) {
+		DoIt (k1, key);
+	}
+
 	public static string DoString (string data) {
 		if (string.IsNullOrEmpty(data))
 			return string.Empty;

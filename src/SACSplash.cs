@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The same fades, on the SAC logo.
+[System.Serializable]
+public class SACSplash : BrilaraSplash {
+}

@@ -29,7 +29,7 @@ namespace UnityEngine
         static bool loading, inFrame;
         static int pendingLevel = -1;
 
-        public static int frame { get; private set; }
+        static int frame;
         public static int loadedLevel { get; private set; } = -1;
         public static readonly List<Exception> Errors = new List<Exception>();
 

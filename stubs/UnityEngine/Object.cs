@@ -133,7 +133,7 @@ namespace UnityEngine
         public GameObject gameObject { get { return owner; } }
         public Transform transform { get { return owner.transform; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public string tag { get { return owner.tag; } }
         public Rigidbody rigidbody { get { return owner.rigidbody; } }
         public AudioSource audio { get { return owner.audio; } }
         public Renderer renderer { get { return owner.renderer; } }

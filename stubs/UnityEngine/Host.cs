@@ -43,7 +43,7 @@ namespace UnityEngine
 
         public static void RegisterLevel(int level, Action builder) { levels[level] = builder; }
 
-        internal static IEnumerable<GameObject> Live() { return objects.Where(o => !o.destroyed).ToList(); }
+        internal static IEnumerable<GameObject> Live() { return objects.ToList(); }
 
         // Every live scene object, for a host that prints the screen.
         public static IEnumerable<T> Components<T>() where T : Component

@@ -64,6 +64,7 @@ public class MainMenu : MonoBehaviour {
 
 			if (GUI.Button(new Rect(14,14,76,42), "Play", "hBrackets")) {
 				MenuOff();
+				canClick = false;
 			}
 
 			if (GUI.Button (new Rect(106,14,190,42), "Instructions", "hBrackets")) {

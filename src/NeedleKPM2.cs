@@ -40,7 +40,11 @@ public class NeedleKPM2 : MonoBehaviour
 	public virtual void Update()
 	{
 		// Needle angle in degrees: 50 at standstill plus 0.67 per km/h, so 100 km/h gives 117.
-		carKPM = carScript.kmPerH * 0.67f + 50;
+		// It rests until Init hands it the car.
+		if (carScript != null)
+		{
+			carKPM = carScript.kmPerH * 0.67f + 50;
+		}
 	}
 
 	public virtual void Main()

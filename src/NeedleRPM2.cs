@@ -39,7 +39,11 @@ public class NeedleRPM2 : MonoBehaviour
 	public virtual void Update()
 	{
 		// Needle angle in degrees: 40 plus 0.03 per rpm, so 3000 rpm gives 130.
-		carRPM = carScript.engineRPM * 0.03f + 40;
+		// It rests until Init hands it the car.
+		if (carScript != null)
+		{
+			carRPM = carScript.engineRPM * 0.03f + 40;
+		}
 	}
 
 	public virtual void Main()

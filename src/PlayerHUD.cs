@@ -30,7 +30,7 @@ public class PlayerHUD : MonoBehaviour
 
 	public PlayerHUD()
 	{
-		running = true;
+		running = false;
 		baseColor = new Color(1f, 1f, 1f, 1f);
 		carKPM = "000";
 	}

@@ -16,7 +16,7 @@ public class SpeedGauge : MonoBehaviour
 
 	public SpeedGauge()
 	{
-		running = true;
+		running = false;
 		carKPM = "000";
 	}
 

@@ -121,6 +121,7 @@ public class FrontEndTests : GameTest
         Assert.True(Host.Click("Play"));
         Assert.Equal("guiSFX3", GameManager.instance.audio.clip.name);
         Assert.True(GameManager.instance.audio.isPlaying);
+        Assert.False(Host.Click("Play"));
         Host.Run(0.5f);
         Assert.False(Find<SetupStager>().stages[0].activeSelf);
         Host.Run(0.4f);

@@ -38,6 +38,8 @@ public class RaceTests : GameTest
     public void RaceHudShowsSpeedNeedlesBoostAndPausesFromMenu()
     {
         PlayerHUD hud = RaceHud();
+        Host.Step();
+        Assert.Empty(Host.Errors);
         GameObject car = RaceCar();
         hud.SendMessage("InitHUD", car);
         car.rigidbody.velocity = new Vector3(0, 0, 10);

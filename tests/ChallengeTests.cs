@@ -232,7 +232,7 @@ public class ChallengeTests : GameTest
         Vector3 home = cam.localPosition;
         Camera.main.SendMessage("CameraShake", false);
         Host.Step();
-        Assert.NotEqual(home.ToString(), cam.localPosition.ToString());
+        Assert.NotEqual(home, cam.localPosition);
         Host.Run(0.6f);
         Assert.Equal(home.ToString(), cam.localPosition.ToString());
     }

@@ -312,7 +312,7 @@ public class HotDogManager : MonoBehaviour
                 // and never picks area 25 first, but the wrap below can reach it.
                 var xLoc = UnityEngine.Random.Range(smallMarkerRangeX[areaNum], smallMarkerRangeX[areaNum + 26]);
                 var yLoc = UnityEngine.Random.Range(smallMarkerRangeY[areaNum], smallMarkerRangeY[areaNum + 26]);
-                var sTP = new Vector3((float)xLoc, (float)600, (float)yLoc);
+                var sTP = new Vector3(xLoc, 600, yLoc);
                 RaycastHit hit;
                 hit = default(RaycastHit);
                 // Rays are cast down from height 600; the marker sits 1.6 above the ground hit. If
@@ -400,7 +400,7 @@ public class HotDogManager : MonoBehaviour
             {
                 var xLoc = UnityEngine.Random.Range(smallMarkerRangeX[areaNum], smallMarkerRangeX[areaNum + 26]);
                 var yLoc = UnityEngine.Random.Range(smallMarkerRangeY[areaNum], smallMarkerRangeY[areaNum + 26]);
-                var sTP = new Vector3((float)xLoc, (float)600, (float)yLoc);
+                var sTP = new Vector3(xLoc, 600, yLoc);
                 RaycastHit hit;
                 hit = default(RaycastHit);
                 if (Physics.Raycast(sTP, Vector3.down, out hit))

@@ -45,9 +45,9 @@ public class HotDogTimer : RaceTimer
 		if (running)
 		{
 			timeLeft -= Time.deltaTime;
-			if (timeLeft <= (float)0)
+			if (timeLeft <= 0)
 			{
-				timeLeft = (float)0;
+				timeLeft = 0;
 				StopTimer(true);
 			}
 			raceTime = FormatTime(timeLeft);

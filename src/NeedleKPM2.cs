@@ -18,8 +18,8 @@ public class NeedleKPM2 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		kpmDialRect = new Rect((float)(Screen.width - 124), (float)(Screen.height - 132), (float)kpmDialTex.width, (float)kpmDialTex.height);
-		kpmDialPivot = new Vector2((float)(Screen.width - 108), (float)(Screen.height - 108));
+		kpmDialRect = new Rect(Screen.width - 124, Screen.height - 132, kpmDialTex.width, kpmDialTex.height);
+		kpmDialPivot = new Vector2(Screen.width - 108, Screen.height - 108);
 	}
 
 	public virtual void Init(GameObject pCar)

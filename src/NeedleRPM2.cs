@@ -18,8 +18,8 @@ public class NeedleRPM2 : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		rpmDialRect = new Rect((float)(Screen.width - 124), (float)(Screen.height - 132), (float)rpmDialTex.width, (float)rpmDialTex.height);
-		rpmDialPivot = new Vector2((float)(Screen.width - 108), (float)(Screen.height - 108));
+		rpmDialRect = new Rect(Screen.width - 124, Screen.height - 132, rpmDialTex.width, rpmDialTex.height);
+		rpmDialPivot = new Vector2(Screen.width - 108, Screen.height - 108);
 	}
 
 	public virtual void Init(GameObject pCar)

@@ -37,9 +37,9 @@ public class PlayerHUD : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		speedGaugeRect = new Rect((float)(Screen.width - 236), (float)(Screen.height - 236), (float)speedGaugeTX.width, (float)speedGaugeTX.height);
-		mapGaugeRect = new Rect((float)-20, (float)(Screen.height - 236), (float)mapGaugeTX.width, (float)mapGaugeTX.height);
-		boostGaugeRect = new Rect((float)(Screen.width - 246), (float)12, (float)boostGaugeTX.width, (float)boostGaugeTX.height);
+		speedGaugeRect = new Rect(Screen.width - 236, Screen.height - 236, speedGaugeTX.width, speedGaugeTX.height);
+		mapGaugeRect = new Rect(-20, Screen.height - 236, mapGaugeTX.width, mapGaugeTX.height);
+		boostGaugeRect = new Rect(Screen.width - 246, 12, boostGaugeTX.width, boostGaugeTX.height);
 	}
 
 	public virtual void InitHUD(GameObject pCar)
@@ -74,34 +74,34 @@ public class PlayerHUD : MonoBehaviour
 		GUI.skin = mySkin;
 		GUI.depth = 2;
 		GUI.BeginGroup(speedGaugeRect);
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)256), speedGaugeTX);
-		GUI.Label(new Rect((float)100, (float)172, (float)50, (float)40), carKPM, "TitlesR");
+		GUI.DrawTexture(new Rect(0, 0, 256, 256), speedGaugeTX);
+		GUI.Label(new Rect(100, 172, 50, 40), carKPM, "TitlesR");
 		GUI.EndGroup();
 		GUI.BeginGroup(mapGaugeRect);
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)256), mapGaugeTX);
+		GUI.DrawTexture(new Rect(0, 0, 256, 256), mapGaugeTX);
 		// Group width clips the 128-pixel reset texture to rcCurrentW pixels.
-		GUI.BeginGroup(new Rect((float)88, (float)45, (float)rcCurrentW, (float)8));
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)128, (float)8), resetCountTX);
+		GUI.BeginGroup(new Rect(88, 45, rcCurrentW, 8));
+		GUI.DrawTexture(new Rect(0, 0, 128, 8), resetCountTX);
 		GUI.EndGroup();
 		GUI.color = healthColor;
-		GUI.DrawTexture(new Rect((float)88, (float)202, (float)128, (float)8), healthTX);
+		GUI.DrawTexture(new Rect(88, 202, 128, 8), healthTX);
 		GUI.color = baseColor;
-		if (GUI.Button(new Rect((float)23, (float)211, (float)44, (float)22), "MENU", "MenuB"))
+		if (GUI.Button(new Rect(23, 211, 44, 22), "MENU", "MenuB"))
 		{
 			RaceManager.instance.RacePauseClick();
 		}
 		GUI.EndGroup();
 		GUI.BeginGroup(boostGaugeRect);
-		GUI.Label(new Rect((float)15, (float)15, (float)boostBarL, (float)13), string.Empty, "BoostBar");
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)64), boostGaugeTX);
+		GUI.Label(new Rect(15, 15, boostBarL, 13), string.Empty, "BoostBar");
+		GUI.DrawTexture(new Rect(0, 0, 256, 64), boostGaugeTX);
 		// Each progress marker is 12 pixels wide; the group width reveals only that many markers
 		// of the 128-pixel strip.
-		GUI.BeginGroup(new Rect((float)100, (float)37, (float)pmTotalW, (float)16));
-		GUI.Label(new Rect((float)0, (float)0, (float)128, (float)16), proMarkerTXn, "Empty");
+		GUI.BeginGroup(new Rect(100, 37, pmTotalW, 16));
+		GUI.Label(new Rect(0, 0, 128, 16), proMarkerTXn, "Empty");
 		GUI.EndGroup();
 		// The current-marker strip is drawn over the total strip at the same origin.
-		GUI.BeginGroup(new Rect((float)100, (float)37, (float)pmCurrentW, (float)16));
-		GUI.Label(new Rect((float)0, (float)0, (float)128, (float)16), proMarkerTXo, "Empty");
+		GUI.BeginGroup(new Rect(100, 37, pmCurrentW, 16));
+		GUI.Label(new Rect(0, 0, 128, 16), proMarkerTXo, "Empty");
 		GUI.EndGroup();
 		GUI.EndGroup();
 	}
@@ -135,7 +135,7 @@ public class PlayerHUD : MonoBehaviour
 	/// </summary>
 	public virtual void SetHealth(float health)
 	{
-		if (health < (float)50)
+		if (health < 50)
 		{
 			healthColor.r = 1f;
 			float num = health * 0.02f;

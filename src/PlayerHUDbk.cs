@@ -10,7 +10,7 @@ public class PlayerHUDbk : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		speedGaugeBkRect = new Rect((float)(Screen.width - 236), (float)(Screen.height - 236), (float)256, (float)256);
+		speedGaugeBkRect = new Rect(Screen.width - 236, Screen.height - 236, 256, 256);
 	}
 
 	public virtual void OnGUI()
@@ -20,7 +20,7 @@ public class PlayerHUDbk : MonoBehaviour
 		GUI.depth = 4;
 		GUI.BeginGroup(speedGaugeBkRect);
 		// 128-pixel backing centred inside the 256-pixel speed gauge area.
-		GUI.DrawTexture(new Rect((float)64, (float)64, (float)128, (float)128), speedGaugeBkTX);
+		GUI.DrawTexture(new Rect(64, 64, 128, 128), speedGaugeBkTX);
 		GUI.EndGroup();
 	}
 

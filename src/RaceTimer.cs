@@ -21,7 +21,7 @@ public class RaceTimer : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		timerRect = new Rect((float)10, (float)12, (float)timerTX.width, (float)timerTX.height);
+		timerRect = new Rect(10, 12, timerTX.width, timerTX.height);
 	}
 
 	public virtual void Start()
@@ -40,10 +40,10 @@ public class RaceTimer : MonoBehaviour
 		GUI.skin = mySkin;
 		GUI.depth = 2;
 		GUI.BeginGroup(timerRect);
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)64), timerTX);
-		GUI.Label(new Rect((float)22, (float)15, (float)160, (float)40), raceTime, "TitlesL");
+		GUI.DrawTexture(new Rect(0, 0, 256, 64), timerTX);
+		GUI.Label(new Rect(22, 15, 160, 40), raceTime, "TitlesL");
 		// Lap readout such as "2  OF  3".
-		GUI.Label(new Rect((float)160, (float)9, (float)60, (float)30), currentLap + "  OF  " + totalLaps);
+		GUI.Label(new Rect(160, 9, 60, 30), currentLap + "  OF  " + totalLaps);
 		GUI.EndGroup();
 	}
 

@@ -36,7 +36,7 @@ public class RaceTimerChicken : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		timerRect = new Rect((float)10, (float)12, (float)timerTX.width, (float)timerTX.height);
+		timerRect = new Rect(10, 12, timerTX.width, timerTX.height);
 	}
 
 	public virtual IEnumerator InitTimer()
@@ -46,23 +46,23 @@ public class RaceTimerChicken : MonoBehaviour
 		// Only tracks 2, 5, 8, 12 and 15 set a limit; other tracks keep the previous timeLeft.
 		if (num == 2)
 		{
-			timeLeft = (float)chickenTimes[0];
+			timeLeft = chickenTimes[0];
 		}
 		else if (num == 5)
 		{
-			timeLeft = (float)chickenTimes[1];
+			timeLeft = chickenTimes[1];
 		}
 		else if (num == 8)
 		{
-			timeLeft = (float)chickenTimes[2];
+			timeLeft = chickenTimes[2];
 		}
 		else if (num == 12)
 		{
-			timeLeft = (float)chickenTimes[3];
+			timeLeft = chickenTimes[3];
 		}
 		else if (num == 15)
 		{
-			timeLeft = (float)chickenTimes[4];
+			timeLeft = chickenTimes[4];
 		}
 		// Delay before the start-time message is shown and the readout set.
 		yield return new WaitForSeconds(1.5f);
@@ -76,13 +76,13 @@ public class RaceTimerChicken : MonoBehaviour
 		GUI.skin = mySkin;
 		GUI.depth = 2;
 		GUI.BeginGroup(timerRect);
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)64), timerTX);
+		GUI.DrawTexture(new Rect(0, 0, 256, 64), timerTX);
 		GUI.contentColor = timeColor;
-		GUI.Label(new Rect((float)22, (float)15, (float)160, (float)40), raceTime, "TitlesL");
+		GUI.Label(new Rect(22, 15, 160, 40), raceTime, "TitlesL");
 		// Reset to white so the lap label is not drawn in the flash colour.
 		Color white = Color.white;
 		GUI.contentColor = white;
-		GUI.Label(new Rect((float)160, (float)9, (float)60, (float)30), currentLap + "  OF  " + totalLaps);
+		GUI.Label(new Rect(160, 9, 60, 30), currentLap + "  OF  " + totalLaps);
 		GUI.EndGroup();
 	}
 
@@ -92,16 +92,16 @@ public class RaceTimerChicken : MonoBehaviour
 		{
 			// Counts down by frame time; reaching zero clamps to 0 and ends the race as a failure.
 			timeLeft -= Time.deltaTime;
-			if (timeLeft <= (float)0)
+			if (timeLeft <= 0)
 			{
-				timeLeft = (float)0;
+				timeLeft = 0;
 				StopTimerFail();
 			}
 			else
 			{
 				// The warning flag stops a new flash coroutine from starting each frame under 10
 				// seconds.
-				if (timeLeft < (float)10 && !warning)
+				if (timeLeft < 10 && !warning)
 				{
 					StartCoroutine_Auto(TimerWarning());
 				}

@@ -23,7 +23,7 @@ public class SpeedGauge : MonoBehaviour
 	public virtual void Awake()
 	{
 		// Same placement as the PlayerHUD speed gauge, so both share one spot.
-		speedGaugeRect = new Rect((float)(Screen.width - 236), (float)(Screen.height - 236), (float)speedGaugeTX.width, (float)speedGaugeTX.height);
+		speedGaugeRect = new Rect(Screen.width - 236, Screen.height - 236, speedGaugeTX.width, speedGaugeTX.height);
 	}
 
 	public virtual void InitHUD(GameObject pCar)
@@ -46,8 +46,8 @@ public class SpeedGauge : MonoBehaviour
 		GUI.skin = mySkin;
 		GUI.depth = 2;
 		GUI.BeginGroup(speedGaugeRect);
-		GUI.DrawTexture(new Rect((float)0, (float)0, (float)256, (float)256), speedGaugeTX);
-		GUI.Label(new Rect((float)100, (float)172, (float)50, (float)40), carKPM, "TitlesR");
+		GUI.DrawTexture(new Rect(0, 0, 256, 256), speedGaugeTX);
+		GUI.Label(new Rect(100, 172, 50, 40), carKPM, "TitlesR");
 		GUI.EndGroup();
 	}
 

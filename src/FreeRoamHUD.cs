@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -82,7 +81,7 @@ public class FreeRoamHUD : MonoBehaviour
         // Drawn before the gauge texture so the frame sits on top of the bar.
         GUI.Label(new Rect(15, 15, boostBarL, 13), string.Empty, "BoostBar");
         GUI.DrawTexture(new Rect(0, 0, 256, 64), boostGaugeTX);
-        GUI.Label(new Rect(100, 36, 124, 16), RuntimeServices.op_Addition(secrets.ToString("00"), " Of 20"), "TextR");
+        GUI.Label(new Rect(100, 36, 124, 16), secrets.ToString("00") + " Of 20", "TextR");
         GUI.EndGroup();
     }
 

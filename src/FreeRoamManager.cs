@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -168,7 +167,7 @@ public class FreeRoamManager : MonoBehaviour
         {
             // Example: secretHit 7 shows "07 Of 20 Secrets Found". The 20 is literal text, not
             // secretGoal.
-            lowMessage.text = RuntimeServices.op_Addition(secretHit.ToString("00"), " Of 20 Secrets Found");
+            lowMessage.text = secretHit.ToString("00") + " Of 20 Secrets Found";
             yield return new WaitForSeconds(1.5f);
             lowMessage.text = string.Empty;
         }

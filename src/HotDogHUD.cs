@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -85,7 +84,7 @@ public class HotDogHUD : MonoBehaviour
         GUI.Label(new Rect(15, 15, boostBarL, 13), string.Empty, "BoostBar");
         GUI.DrawTexture(new Rect(0, 0, 256, 64), boostGaugeTX);
         // Shows money as "$" followed by the whole number, for example "$250".
-        GUI.Label(new Rect(100, 36, 124, 16), RuntimeServices.op_Addition("$", money), "TextR");
+        GUI.Label(new Rect(100, 36, 124, 16), "$" + money, "TextR");
         GUI.EndGroup();
     }
 

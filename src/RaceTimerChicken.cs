@@ -67,7 +67,7 @@ public class RaceTimerChicken : MonoBehaviour
 		// Delay before the start-time message is shown and the readout set.
 		yield return new WaitForSeconds(1.5f);
 		// The time limit, truncated to whole seconds, is shown through RaceManager.
-		RaceManager.instance.StartCoroutine_Auto(RaceManager.instance.DisplayText(5, checked((int)timeLeft)));
+		RaceManager.instance.StartCoroutine(RaceManager.instance.DisplayText(5, checked((int)timeLeft)));
 		raceTime = FormatTime(timeLeft);
 	}
 
@@ -103,7 +103,7 @@ public class RaceTimerChicken : MonoBehaviour
 				// seconds.
 				if (timeLeft < 10 && !warning)
 				{
-					StartCoroutine_Auto(TimerWarning());
+					StartCoroutine(TimerWarning());
 				}
 				raceTime = FormatTime(timeLeft);
 			}
@@ -123,7 +123,7 @@ public class RaceTimerChicken : MonoBehaviour
 		warning = false;
 		TrackManager.instance.RaceGateSwitch(false);
 		// Closes the race gates and ends the race with result code 4.
-		RaceManager.instance.StartCoroutine_Auto(RaceManager.instance.EndRace(4, 0));
+		RaceManager.instance.StartCoroutine(RaceManager.instance.EndRace(4, 0));
 	}
 
 	public virtual void StopTimer()

@@ -1,4 +1,4 @@
-// Stand-in for Unity's script runtime (UnityScript and Boo), which the engine supplies.
+// Stand-in for Unity's script runtime (UnityScript), which the engine supplies.
 using System.Collections.Generic;
 
 namespace UnityScript.Lang
@@ -8,13 +8,5 @@ namespace UnityScript.Lang
         readonly List<object> items;
         public Array(params object[] values) { items = new List<object>(values); }
         public object this[int index] { get { return items[index]; } set { items[index] = value; } }
-    }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static string op_Addition(string left, object right) { return left + right; }
     }
 }

@@ -62,12 +62,9 @@ public class FreeRoamManager : MonoBehaviour
 
     public virtual void Start()
     {
-        int i = 0;
-        GameObject[] array = secrets;
-        for (int length = array.Length; i < length; i += 1)
+        foreach (GameObject secret in secrets)
         {
-            GameObject element = array[i];
-            element.SetActiveRecursively(false);
+            secret.SetActiveRecursively(false);
         }
     }
 
@@ -188,10 +185,9 @@ public class FreeRoamManager : MonoBehaviour
 
     public virtual void FRPauseClick()
     {
-        bool enabled = true;
         // Pauses only when the menu component is enabled and its menu is not already showing, so
         // repeated clicks do not stack pauses.
-        if (pauseMenu.enabled == enabled && !pauseMenu.menuVis)
+        if (pauseMenu.enabled && !pauseMenu.menuVis)
         {
             pauseMenu.manualPause = true;
             pauseMenu.StartCoroutine(pauseMenu.PauseOn());

@@ -314,7 +314,6 @@ public class HotDogManager : MonoBehaviour
                 var yLoc = UnityEngine.Random.Range(smallMarkerRangeY[areaNum], smallMarkerRangeY[areaNum + 26]);
                 var sTP = new Vector3(xLoc, 600, yLoc);
                 RaycastHit hit;
-                hit = default(RaycastHit);
                 // Rays are cast down from height 600; the marker sits 1.6 above the ground hit. If
                 // nothing is hit, it stays at height 600.
                 if (Physics.Raycast(sTP, Vector3.down, out hit))
@@ -402,7 +401,6 @@ public class HotDogManager : MonoBehaviour
                 var yLoc = UnityEngine.Random.Range(smallMarkerRangeY[areaNum], smallMarkerRangeY[areaNum + 26]);
                 var sTP = new Vector3(xLoc, 600, yLoc);
                 RaycastHit hit;
-                hit = default(RaycastHit);
                 if (Physics.Raycast(sTP, Vector3.down, out hit))
                 {
                     sTP = hit.point;
@@ -665,9 +663,8 @@ public class HotDogManager : MonoBehaviour
 
     public virtual void HDPauseClick()
     {
-        var testBit = true;
         // Opens the pause menu only while pausing is allowed and the menu is not already shown.
-        if (pauseMenu.enabled == testBit && !pauseMenu.menuVis)
+        if (pauseMenu.enabled && !pauseMenu.menuVis)
         {
             pauseMenu.manualPause = true;
             pauseMenu.StartCoroutine(pauseMenu.PauseOn());

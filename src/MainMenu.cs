@@ -28,17 +28,13 @@ public class MainMenu : MonoBehaviour {
 
 	public virtual void Awake () {
 
-		float alpha = 0.0f;
-
 		Color color = title.color;
 
-		alpha = 0.0f;
-		color.a = alpha;
+		color.a = 0.0f;
 		title.color = color;
 
 		color = splash.color;
-		alpha = 0.0f;
-		color.a = alpha;
+		color.a = 0.0f;
 		splash.color = color;
 
 		SetRects();
@@ -127,10 +123,8 @@ public class MainMenu : MonoBehaviour {
 			currTime+=Time.deltaTime;
 		}
 
-		float solid = 1.0f;
-
 		Color solidColor = title.color;
-		solidColor.a = solid;
+		solidColor.a = 1.0f;
 
 		title.color = solidColor;
 
@@ -153,10 +147,8 @@ public class MainMenu : MonoBehaviour {
 			currTime+=Time.deltaTime;
 		}
 
-		float solid = 1.0f;
-
 		Color solidColor = splash.color;
-		solidColor.a = solid;
+		solidColor.a = 1.0f;
 
 		splash.color = solidColor;
 
@@ -219,31 +211,23 @@ public class MainMenu : MonoBehaviour {
 
 		guiColorU.a = 0;
 		
-		float solid = 0.0f;
-		
 		Color solidColor = title.color;
-		solidColor.a = solid;
+		solidColor.a = 0.0f;
 		
 		title.color = solidColor;
 
-		solid = 0.0f;
-		 
 		solidColor = splash.color;
-		solidColor.a = solid;
+		solidColor.a = 0.0f;
 		
 		splash.color = solidColor;
 
-		solid = 0.0f;
-		
 		solidColor = skidA.color;
-		solidColor.a = solid;
+		solidColor.a = 0.0f;
 		
 		skidA.color = solidColor;
 
-		solid = 0.0f;
-		
 		solidColor = skidB.color;
-		solidColor.a = solid;
+		solidColor.a = 0.0f;
 		
 		skidB.color = solidColor;
 

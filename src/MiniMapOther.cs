@@ -62,46 +62,28 @@ public class MiniMapOther : MonoBehaviour
 
     public virtual void CleanUpMap()
     {
-        int i = 0;
-        Transform[] greenBlips = greenMarkerBlips;
-        for (int length = greenBlips.Length; i < length; i += 1)
+        foreach (Transform blip in greenMarkerBlips)
         {
-            Transform blip = greenBlips[i];
             blip.gameObject.active = false;
         }
-        int j = 0;
-        GameObject[] greenPtrs = greenPointers;
-        for (int length = greenPtrs.Length; j < length; j += 1)
+        foreach (GameObject pointer in greenPointers)
         {
-            GameObject pointer = greenPtrs[j];
             pointer.SetActiveRecursively(false);
         }
-        int k = 0;
-        Transform[] yellowBlips = yellowMarkerBlips;
-        for (int length = yellowBlips.Length; k < length; k += 1)
+        foreach (Transform blip in yellowMarkerBlips)
         {
-            Transform blip = yellowBlips[k];
             blip.gameObject.active = false;
         }
-        int l = 0;
-        GameObject[] yellowPtrs = yellowPointers;
-        for (int length = yellowPtrs.Length; l < length; l += 1)
+        foreach (GameObject pointer in yellowPointers)
         {
-            GameObject pointer = yellowPtrs[l];
             pointer.SetActiveRecursively(false);
         }
-        int m = 0;
-        Transform[] redBlips = redMarkerBlips;
-        for (int length = redBlips.Length; m < length; m += 1)
+        foreach (Transform blip in redMarkerBlips)
         {
-            Transform blip = redBlips[m];
             blip.gameObject.active = false;
         }
-        int n = 0;
-        GameObject[] redPtrs = redPointers;
-        for (int length = redPtrs.Length; n < length; n += 1)
+        foreach (GameObject pointer in redPointers)
         {
-            GameObject pointer = redPtrs[n];
             pointer.SetActiveRecursively(false);
         }
     }

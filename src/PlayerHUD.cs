@@ -138,13 +138,11 @@ public class PlayerHUD : MonoBehaviour
 		if (health < 50)
 		{
 			healthColor.r = 1f;
-			float num = health * 0.02f;
-			healthColor.g = num;
+			healthColor.g = health * 0.02f;
 		}
 		else
 		{
-			float num2 = (100 - health) * 0.02f;
-			healthColor.r = num2;
+			healthColor.r = (100 - health) * 0.02f;
 		}
 	}
 

@@ -80,8 +80,7 @@ public class RaceTimerChicken : MonoBehaviour
 		GUI.contentColor = timeColor;
 		GUI.Label(new Rect(22, 15, 160, 40), raceTime, "TitlesL");
 		// Reset to white so the lap label is not drawn in the flash colour.
-		Color white = Color.white;
-		GUI.contentColor = white;
+		GUI.contentColor = Color.white;
 		GUI.Label(new Rect(160, 9, 60, 30), currentLap + "  OF  " + totalLaps);
 		GUI.EndGroup();
 	}

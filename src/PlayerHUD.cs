@@ -119,9 +119,9 @@ public class PlayerHUD : MonoBehaviour
 		}
 	}
 
-	public virtual void TotalMarkers(int pmTtotal)
+	public virtual void TotalMarkers(int pmTotal)
 	{
-		pmTotalW = pmTtotal * 12;
+		pmTotalW = pmTotal * 12;
 	}
 
 	public virtual void CurrentMarkers(int pmCurrent)

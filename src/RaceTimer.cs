@@ -73,14 +73,12 @@ public class RaceTimer : MonoBehaviour
 	/// </summary>
 	public virtual string FormatTime(object time)
 	{
-		int num = (int)Convert.ToSingle(time);
-		int num2 = num / 60;
-		int num3 = num % 60;
-		int num4 = (int)(Convert.ToSingle(time) * 10);
-		num4 %= 10;
-		string text = num2.ToString("00") + ":";
-		text = text + num3.ToString("00");
-		return text + ":" + num4.ToString("00");
+		int wholeSeconds = (int)Convert.ToSingle(time);
+		int minutes = wholeSeconds / 60;
+		int seconds = wholeSeconds % 60;
+		int tenths = (int)(Convert.ToSingle(time) * 10);
+		tenths %= 10;
+		return minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + tenths.ToString("00");
 	}
 
 	public virtual void TotalLaps(int lapCount)

@@ -42,25 +42,25 @@ public class RaceTimerChicken : MonoBehaviour
 	public virtual IEnumerator InitTimer()
 	{
 		running = false;
-		int num = GameManager.instance.track;
+		int track = GameManager.instance.track;
 		// Only tracks 2, 5, 8, 12 and 15 set a limit; other tracks keep the previous timeLeft.
-		if (num == 2)
+		if (track == 2)
 		{
 			timeLeft = chickenTimes[0];
 		}
-		else if (num == 5)
+		else if (track == 5)
 		{
 			timeLeft = chickenTimes[1];
 		}
-		else if (num == 8)
+		else if (track == 8)
 		{
 			timeLeft = chickenTimes[2];
 		}
-		else if (num == 12)
+		else if (track == 12)
 		{
 			timeLeft = chickenTimes[3];
 		}
-		else if (num == 15)
+		else if (track == 15)
 		{
 			timeLeft = chickenTimes[4];
 		}
@@ -160,14 +160,12 @@ public class RaceTimerChicken : MonoBehaviour
 	/// </summary>
 	public virtual string FormatTime(object time)
 	{
-		int num = (int)Convert.ToSingle(time);
-		int num2 = num / 60;
-		int num3 = num % 60;
-		int num4 = (int)(Convert.ToSingle(time) * 10);
-		num4 %= 10;
-		string text = num2.ToString("00") + ":";
-		text = text + num3.ToString("00");
-		return text + ":" + num4.ToString("00");
+		int wholeSeconds = (int)Convert.ToSingle(time);
+		int minutes = wholeSeconds / 60;
+		int seconds = wholeSeconds % 60;
+		int tenths = (int)(Convert.ToSingle(time) * 10);
+		tenths %= 10;
+		return minutes.ToString("00") + ":" + seconds.ToString("00") + ":" + tenths.ToString("00");
 	}
 
 	public virtual void TotalLaps(int lapCount)

@@ -49,7 +49,7 @@ public class PPManager : MonoBehaviour
 		string undoPlayerDataS = PPL.UndoString(playerDataS);
 		// Each profile record is one string of tab-separated fields run through PPL.DoString; it
 		// has to be undone with PPL.UndoString before splitting, and fields are read by position.
-		profileStats = new UnityScript.Lang.Array(undoPlayerDataS.Split("\t"[0]));
+		profileStats = new UnityScript.Lang.Array(undoPlayerDataS.Split('\t'));
 		// The stored name field is replaced by the pName argument, so the caller decides the shown
 		// name; the new name reaches storage only when GameToPlayerData runs.
 		profileStats[0] = pName;
@@ -124,7 +124,7 @@ public class PPManager : MonoBehaviour
 		string undoS = PPL.UndoString(inputS);
 		// Expects at least 8 fields; a shorter record throws IndexOutOfRangeException before all
 		// options are set, leaving earlier ones already changed.
-		string[] outputOptions = undoS.Split("\t"[0]);
+		string[] outputOptions = undoS.Split('\t');
 		StatusManager.instance.pShadowQ = int.Parse(outputOptions[0]);
 		StatusManager.instance.pAaQ = int.Parse(outputOptions[1]);
 		StatusManager.instance.pCarFXQ = int.Parse(outputOptions[2]);
@@ -141,7 +141,7 @@ public class PPManager : MonoBehaviour
 		string undoS = PPL.UndoString(inputS);
 		// Expects at least 20 fields, and StatusManager.instance.secrets must hold at least 20
 		// slots.
-		string[] outputSecrets = undoS.Split("\t"[0]);
+		string[] outputSecrets = undoS.Split('\t');
 		StatusManager.instance.secrets[0] = int.Parse(outputSecrets[0]);
 		StatusManager.instance.secrets[1] = int.Parse(outputSecrets[1]);
 		StatusManager.instance.secrets[2] = int.Parse(outputSecrets[2]);
@@ -174,7 +174,7 @@ public class PPManager : MonoBehaviour
 			string dataS = PlayerPrefs.GetString("Car0"+"p"+pNumber);
 			string undoS = PPL.UndoString(dataS);
 			// Needs 12 fields in the order written by InitCarData and GameToCarPrefs.
-			string[] outputData = undoS.Split("\t"[0]);
+			string[] outputData = undoS.Split('\t');
 			StatusManager.instance.cPurchased0 = int.Parse(outputData[0]);
 			StatusManager.instance.cLocked0 = int.Parse(outputData[1]);
 			StatusManager.instance.cColor0 = int.Parse(outputData[2]);
@@ -192,7 +192,7 @@ public class PPManager : MonoBehaviour
 		{
 			string dataS = PlayerPrefs.GetString("Car1"+"p"+pNumber);
 			string undoS = PPL.UndoString(dataS);
-			string[] outputData = undoS.Split("\t"[0]);
+			string[] outputData = undoS.Split('\t');
 			StatusManager.instance.cPurchased1 = int.Parse(outputData[0]);
 			StatusManager.instance.cLocked1 = int.Parse(outputData[1]);
 			StatusManager.instance.cColor1 = int.Parse(outputData[2]);
@@ -210,7 +210,7 @@ public class PPManager : MonoBehaviour
 		{
 			string dataS = PlayerPrefs.GetString("Car2"+"p"+pNumber);
 			string undoS = PPL.UndoString(dataS);
-			string[] outputData = undoS.Split("\t"[0]);
+			string[] outputData = undoS.Split('\t');
 			StatusManager.instance.cPurchased2 = int.Parse(outputData[0]);
 			StatusManager.instance.cLocked2 = int.Parse(outputData[1]);
 			StatusManager.instance.cColor2 = int.Parse(outputData[2]);
@@ -228,7 +228,7 @@ public class PPManager : MonoBehaviour
 		{
 			string dataS = PlayerPrefs.GetString("Car3"+"p"+pNumber);
 			string undoS = PPL.UndoString(dataS);
-			string[] outputData = undoS.Split("\t"[0]);
+			string[] outputData = undoS.Split('\t');
 			StatusManager.instance.cPurchased3 = int.Parse(outputData[0]);
 			StatusManager.instance.cLocked3 = int.Parse(outputData[1]);
 			StatusManager.instance.cColor3 = int.Parse(outputData[2]);
